@@ -40,7 +40,7 @@ public class ManagerObjetos : MonoBehaviour {
 		for(int i=0;i<Init.totalRegalos;i++){
 			do{
 				randomV=UnityEngine.Random.Range(0,slots.Length);
-			}while(usado(randomV)==false);
+			}while(usado(randomV)==true);
 			// The int overload excludes the upper bound, so each of the three gift prefabs has an
 			// equal chance.
 			int aux = UnityEngine.Random.Range(0,3);
@@ -54,14 +54,14 @@ public class ManagerObjetos : MonoBehaviour {
 		for(int i=0;i<Init.totalCandys;i++){
 			do{
 				randomV=UnityEngine.Random.Range(0,slots.Length);
-			}while(usado(randomV)==false);
+			}while(usado(randomV)==true);
 			Instantiate(candy,slots[randomV].transform.position,Quaternion.identity);
 		}
 		if(Init.level == 1 || Init.level == 4){
 			for(int i=0;i<20;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Instantiate(caja,slots[randomV].transform.position,Quaternion.identity);
 			}
 		}
@@ -69,7 +69,7 @@ public class ManagerObjetos : MonoBehaviour {
 			for(int i=0;i<5;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Vector3 temp = slots[randomV].transform.position;
 				temp.y+=2.0f;
 				Instantiate(grupocaja,temp,Quaternion.identity);
@@ -81,7 +81,7 @@ public class ManagerObjetos : MonoBehaviour {
 			for(int i=0;i<5;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Vector3 temp = slots[randomV].transform.position;
 				temp.y+=2.0f;
 				Instantiate(grupocaja,temp,Quaternion.identity);
@@ -91,7 +91,7 @@ public class ManagerObjetos : MonoBehaviour {
 			for(int i=0;i<20;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Instantiate(barril,slots[randomV].transform.position,Quaternion.identity);
 			}
 		}
@@ -99,7 +99,7 @@ public class ManagerObjetos : MonoBehaviour {
 			for(int i=0;i<5;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Vector3 temp = slots[randomV].transform.position;
 				temp.y+=1.5f;
 				Instantiate(grupobarril,temp,Quaternion.identity);
@@ -109,7 +109,7 @@ public class ManagerObjetos : MonoBehaviour {
 			for(int i=0;i<15;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Instantiate(bolanieve,slots[randomV].transform.position,Quaternion.identity);
 			}
 		}
@@ -117,7 +117,7 @@ public class ManagerObjetos : MonoBehaviour {
 			for(int i=0;i<5;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Instantiate(skulls,slots[randomV].transform.position,Quaternion.identity);
 			}
 		}
@@ -125,7 +125,7 @@ public class ManagerObjetos : MonoBehaviour {
 			for(int i=0;i<5;i++){
 				do{
 					randomV=UnityEngine.Random.Range(0,slots.Length);
-				}while(usado(randomV)==false);
+				}while(usado(randomV)==true);
 				Vector3 temp = slots[randomV].transform.position;
 				temp.y+=14.0f;
 				Instantiate(bolos,temp,Quaternion.identity);
@@ -135,7 +135,7 @@ public class ManagerObjetos : MonoBehaviour {
 		for(int i=0;i<1;i++){
 			do{
 				randomV=UnityEngine.Random.Range(0,slots.Length);
-			}while(usado(randomV)==false);
+			}while(usado(randomV)==true);
 			Instantiate(sombrero,slots[randomV].transform.position,Quaternion.identity);
 		}
 
