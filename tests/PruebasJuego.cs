@@ -96,13 +96,14 @@ public class PruebasJuego
 	public void SantaSaltaSoloDesdeElSuelo()
 	{
 		Nivel(1);
-		Pasos(5);
-		fisica.jump();
-		Assert.Equal(4f, santa.rigidbody.velocity.y, 2);
-		Pasos(20);
+		santa.transform.position += new Vector3(0, 3, 0);
+		Pasos(1);
 		float vy = santa.rigidbody.velocity.y;
 		fisica.jump();
 		Assert.Equal(vy, santa.rigidbody.velocity.y);
+		Pasos(60);
+		fisica.jump();
+		Assert.Equal(4f, santa.rigidbody.velocity.y, 2);
 	}
 
 	[Fact]
