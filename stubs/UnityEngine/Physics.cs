@@ -129,15 +129,17 @@ namespace UnityEngine
 		internal static void Paso()
 		{
 			List<Collider> todos = Colliders();
+			List<bool> conCuerpo = todos.Select(c => c.Cuerpo() != null).ToList();
 			foreach (Rigidbody r in todos.Select(c => c.rigidbody).Where(r => r != null && !r.isKinematic).Distinct())
 			{
 				if (r.useGravity) r.velocity.y -= 9.81f * Time.deltaTime;
 				Collider caja = r.collider;
 				float suelo = caja.Min.y;
 				r.transform.position += r.velocity * Time.deltaTime;
-				foreach (Collider c in todos)
+				for (int i = 0; i < todos.Count; i++)
 				{
-					if (c.isTrigger || caja.isTrigger || c.Cuerpo() != null || Ignorados(caja, c)) continue;
+					Collider c = todos[i];
+					if (c.isTrigger || caja.isTrigger || conCuerpo[i] || Ignorados(caja, c)) continue;
 					float alto = c.Max.y;
 					if (suelo >= alto - 0.01f && caja.Min.y < alto && caja.Toca(c, 0))
 					{
@@ -147,7 +149,6 @@ namespace UnityEngine
 				}
 			}
 			HashSet<(Collider, Collider)> ahora = new HashSet<(Collider, Collider)>();
-			List<bool> conCuerpo = todos.Select(c => c.Cuerpo() != null).ToList();
 			for (int i = 0; i < todos.Count; i++)
 				for (int j = i + 1; j < todos.Count; j++)
 				{
