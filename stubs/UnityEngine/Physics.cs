@@ -95,7 +95,7 @@ namespace UnityEngine
 			Vector3 d = direction.normalized;
 			float mejor = distance;
 			bool tocado = false;
-			foreach (Collider c in Colliders())
+			foreach (Collider c in GameObject.Activos<Collider>())
 			{
 				int capa = c.gameObject.layer;
 				if (c.isTrigger || capa == 2 || (layerMask & 1 << capa) == 0) continue;
@@ -120,15 +120,10 @@ namespace UnityEngine
 			return tocado;
 		}
 
-		static List<Collider> Colliders()
-		{
-			return GameObject.escena.Where(g => g.activeInHierarchy && !g.muerto).SelectMany(g => g.componentes.OfType<Collider>()).ToList();
-		}
-
 		// The physics step of one frame.
 		internal static void Paso()
 		{
-			List<Collider> todos = Colliders();
+			List<Collider> todos = GameObject.Activos<Collider>();
 			List<bool> conCuerpo = todos.Select(c => c.Cuerpo() != null).ToList();
 			foreach (Rigidbody r in todos.Select(c => c.rigidbody).Where(r => r != null && !r.isKinematic).Distinct())
 			{
