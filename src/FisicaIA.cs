@@ -219,16 +219,14 @@ public class FisicaIA : AIPath {
 				colla = true;
 		}
 		
-		// One probe looks down 0.6 ahead and one straight down; jump if the collider ahead sits
+		// One probe looks down 0.6 ahead and one straight down; jump if the ground ahead lies
 		// more than 2 units lower, or if nothing is found ahead within 20 units.
 		if (Physics.Raycast(this.transform.position + this.transform.up/2 + this.transform.forward*anchor, -this.transform.up, out hit,20,(int)groundLayers)){
 			RaycastHit altura2;
 			if (Physics.Raycast(this.transform.position + this.transform.up/2, -this.transform.up, out altura2,20,(int)groundLayers)){
 				
-			// These compare the hit objects' transform heights, not the hit points, so the result
-			// depends on where each ground object's pivot is placed.
-			float montaval = (altura2.transform.position.y);
-			float miraval = (hit.transform.position.y);
+			float montaval = (altura2.point.y);
+			float miraval = (hit.point.y);
 			
 			float valmonte = montaval - miraval;
 			
