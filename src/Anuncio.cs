@@ -7,7 +7,7 @@ public class Anuncio : MonoBehaviour
 	void Start ()
 	{
 		// The plugin is reached through JNI, so attach this thread first.
-		JavaVM.AttachCurrentThread();
+		AndroidJNI.AttachCurrentThread();
 		AppbrainPlugin.init();
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the rest of UnityEngine that the scripts call (not the engine): Animator, audio with
-// no sound, Camera, GUILayout for a host to read and click, and Application.OpenURL with no browser.
+// no sound, Camera, GUILayout for a host to read and click, Application.OpenURL with no browser, and
+// AndroidJNI with no Java VM.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -50,5 +51,10 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+	}
+
+	public static class AndroidJNI
+	{
+		public static void AttachCurrentThread() { Debug.Log("AndroidJNI.AttachCurrentThread: no Java VM here"); }
 	}
 }
