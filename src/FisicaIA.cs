@@ -206,17 +206,17 @@ public class FisicaIA : AIPath {
 		// vertical speed.
 		currentVelocity = Util.ProjectOntoPlane(currentVelocity, this.transform.up);
 		
-		bool colla = false;
+		bool bloquear = false;
 		float ang = -9999f;
 		RaycastHit hit;
-		float radioCuan = 1f;
+		float distance_walk_hit = 1f;
 		float anchor = 0.6f;
 		// The forward ray starts at half height; a hit surface tilted more than 5 degrees counts
 		// as a wall, and one steeper than 40 degrees triggers a jump.
-		if (Physics.Raycast(this.transform.position + this.transform.up/2, this.transform.forward, out hit,radioCuan,(int)groundLayers)){
+		if (Physics.Raycast(this.transform.position + this.transform.up/2, this.transform.forward, out hit,distance_walk_hit,(int)groundLayers)){
 			ang = Vector3.Angle(hit.normal,this.transform.up);
 			if (ang > 5f)
-				colla = true;
+				bloquear = true;
 		}
 		
 		// One probe looks down 0.6 ahead and one straight down; jump if the ground ahead lies
@@ -239,7 +239,7 @@ public class FisicaIA : AIPath {
 			jump();
 		}
 		
-		if (colla && ang > 40f)
+		if (bloquear && ang > 40f)
 			jump();
 		
 		// Velocity we want to move with
@@ -275,7 +275,7 @@ public class FisicaIA : AIPath {
 		}
 		
 		// While a wall is ahead, no steering force is applied and only gravity acts.
-		if (!colla){
+		if (!bloquear){
 			if (grounded && !jumping) {
 				// Force a velocity change towards the desiredVelocity (up to a maximum speed)
 				Vector3 velocity = desiredVelocity - currentVelocity;
