@@ -148,9 +148,9 @@ public class Fisica : MonoBehaviour
 		// Sanity check to avoid a crash
 		if (newFacingDirection.sqrMagnitude > .1f)
 		{
-			// Smoothly transition the transformn.forward vector to a new direction, while also
+			// Smoothly transition the transform.forward vector to a new direction, while also
 			// making sure that it remains on the plane described by transform.up
-			Vector3 adjustedForwardDirection = Util.ConstantSlerp(transform.forward, newFacingDirection, maxRotationSpeed * UnityEngine.Time.deltaTime);
+			Vector3 adjustedForwardDirection = Util.ConstantSlerp(transform.forward, newFacingDirection, maxRotationSpeed * Time.deltaTime);
 			adjustedForwardDirection = Util.ProjectOntoPlane(adjustedForwardDirection, transform.up);
 			Quaternion adjustedRotation = new Quaternion();
 			adjustedRotation.SetLookRotation(adjustedForwardDirection, transform.up);
@@ -243,8 +243,6 @@ public class Fisica : MonoBehaviour
 			if(jumptime==0)
 			{
 				jumping=true;
-				Vector3 velocity = rigidbody.velocity;
-				velocity = Util.ProjectOntoPlane(velocity, transform.up);
 				rigidbody.AddForce(transform.up*jumpHeight*2.5f, ForceMode.VelocityChange);
 				// At 60 fps about 0.067 s; until it runs out setGrounded cannot end the jump on
 				// takeoff contact.
@@ -260,8 +258,6 @@ public class Fisica : MonoBehaviour
 			if(jumptime==0)
 			{
 				jumping=true;
-				Vector3 velocity = rigidbody.velocity;
-				velocity = Util.ProjectOntoPlane(velocity, transform.up);
 				rigidbody.AddForce(transform.up*jumpHeight*20f, ForceMode.VelocityChange);
 				jumptime = Time.deltaTime*10;
 				if(Init.supervelocidad>0)
@@ -281,8 +277,6 @@ public class Fisica : MonoBehaviour
 				jumpsound.Play();
 			
 			jumping=true;
-			Vector3 velocity = rigidbody.velocity;
-			velocity = Util.ProjectOntoPlane(velocity, transform.up);
 			rigidbody.AddForce(transform.up*jumpHeight*4f, ForceMode.VelocityChange);
 			jumptime = Time.deltaTime*4;
 		}

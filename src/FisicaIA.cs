@@ -213,7 +213,7 @@ public class FisicaIA : AIPath {
 		float anchor = 0.6f;
 		// The forward ray starts at half height; a hit surface tilted more than 5 degrees counts
 		// as a wall, and one steeper than 40 degrees triggers a jump.
-		if (Physics.Raycast(this.transform.position + this.transform.up/2, this.transform.forward, out hit,distance_walk_hit,(int)groundLayers)){
+		if (Physics.Raycast(this.transform.position + this.transform.up/2, this.transform.forward, out hit,distance_walk_hit,groundLayers)){
 			ang = Vector3.Angle(hit.normal,this.transform.up);
 			if (ang > 5f)
 				bloquear = true;
@@ -221,16 +221,10 @@ public class FisicaIA : AIPath {
 		
 		// One probe looks down 0.6 ahead and one straight down; jump if the ground ahead lies
 		// more than 2 units lower, or if nothing is found ahead within 20 units.
-		if (Physics.Raycast(this.transform.position + this.transform.up/2 + this.transform.forward*anchor, -this.transform.up, out hit,20,(int)groundLayers)){
+		if (Physics.Raycast(this.transform.position + this.transform.up/2 + this.transform.forward*anchor, -this.transform.up, out hit,20,groundLayers)){
 			RaycastHit altura2;
-			if (Physics.Raycast(this.transform.position + this.transform.up/2, -this.transform.up, out altura2,20,(int)groundLayers)){
-				
-			float montaval = (altura2.point.y);
-			float miraval = (hit.point.y);
-			
-			float valmonte = montaval - miraval;
-			
-				if ((valmonte) > 2f){
+			if (Physics.Raycast(this.transform.position + this.transform.up/2, -this.transform.up, out altura2,20,groundLayers)){
+				if (altura2.point.y - hit.point.y > 2f){
 					jump();
 				}
 			}
@@ -300,9 +294,6 @@ public class FisicaIA : AIPath {
 		animator.SetBool("Jump",true);
 		jumping = true;
 		
-		Vector3 currentVelocity = rigidbody.velocity;
-		currentVelocity = Util.ProjectOntoPlane(currentVelocity, this.transform.up);
-
 		// Unlike jump, this ignores grounded and jumping and uses ten times jumpHeight, so it can
 		// launch the character in mid-air.
 		rigidbody.AddForce(this.transform.up * jumpHeight * 10,ForceMode.VelocityChange);
@@ -320,9 +311,6 @@ public class FisicaIA : AIPath {
 			animator.SetBool("Jump",true);
 			jumping = true;
 			
-			Vector3 currentVelocity = rigidbody.velocity;
-			currentVelocity = Util.ProjectOntoPlane(currentVelocity, this.transform.up);
-
 			rigidbody.AddForce(this.transform.up * jumpHeight * 4,ForceMode.VelocityChange);
 			jumptime = Time.deltaTime*3;
 		}
@@ -367,7 +355,7 @@ public class FisicaIA : AIPath {
 		// does not carry fall speed into the respawn.
 		if (transform.position.y < -20){
 			transform.position = Teleport.transform.position;
-			rigidbody.velocity = new Vector3(0,0,0);
+			rigidbody.velocity = Vector3.zero;
 		}
 	}
 	
