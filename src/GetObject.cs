@@ -3,7 +3,7 @@ using UnityEngine;
 public class GetObject : MonoBehaviour {
 	public int cual;
 	
-	private GameObject sspower;
+	private GameObject santapower;
 	private GameObject santapuntos;
 	private GameObject oogiepuntos;
 	private GameObject candyspuntos;
@@ -14,8 +14,8 @@ public class GetObject : MonoBehaviour {
 		santapuntos = GameObject.Find("santapuntos");
 		oogiepuntos = GameObject.Find("oogiepuntos");
 		candyspuntos = GameObject.Find("candyspuntos");
-		sspower = GameObject.Find("santapower");
-		Debug.Log("power"+sspower.name);
+		santapower = GameObject.Find("santapower");
+		Debug.Log("power"+santapower.name);
 	}
  	void OnTriggerEnter(Collider other) {
 		if (other.gameObject.tag == "Player")
@@ -38,7 +38,7 @@ public class GetObject : MonoBehaviour {
 			if (Init.numeroCandys >= 5){
 				Init.numeroCandys -= 5;
 				Init.supervelocidad = 750;
-				sspower.active = true;
+				santapower.active = true;
 			}
 				
 			if (cual == 2){
